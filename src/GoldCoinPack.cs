@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class GoldCoinPack
+{
+    public int GCAmount;
+    public int cost;
+}

@@ -40,7 +40,6 @@ public static class PhotonNetwork
 
 public enum ViewSynchronization
 {
-    Off,
     Unreliable
 }
 

@@ -11,6 +11,7 @@ public class AssSaver : MonoBehaviour
     {
         public List<int> Items;
     }
+    [System.Serializable]
     public class Tile
     {
         public int x;
@@ -33,6 +34,7 @@ public class AssSaver : MonoBehaviour
     {
         public List<Item> Items;
     }
+    [System.Serializable]
     public class NewBoardWords
     {
         public List<Tile> tiles;
@@ -111,7 +113,9 @@ public class AssSaver : MonoBehaviour
     }
     public AssSaver FromJson(string json)
     {
-        return JsonUtility.FromJson<AssSaver>(json);
+        // A component can't be made from JSON, so this one is filled and given back.
+        JsonUtility.FromJsonOverwrite(json, this);
+        return this;
     }
 
     public void ToJsonByAssSaver(Fixture fixture)

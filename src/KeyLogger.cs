@@ -68,8 +68,7 @@ public class KeyLogger : MonoBehaviour, IPunObservable {
             try {
 
 
-                // A failed cast is caught and printed, and receivedInputs keeps the last array it
-                // got.
+                // A failed cast is caught and printed, and receivedInputs keeps what it held.
                 receivedInputs = (KeyCode[])stream.ReceiveNext();
 
 
@@ -107,9 +106,10 @@ public class KeyLogger : MonoBehaviour, IPunObservable {
             }
 
             // An empty packet keeps the earlier stream output rather than wiping it, and Streamer
-            // clears it once it has fired.
+            // clears it once it has fired. A packet is taken once, so it fires only once.
             if (receivedInputs.Length > 0) {
                 outputs_FromStream = receivedInputs;
+                receivedInputs = new KeyCode[0];
             }
 
             // Offline play counts as local, so actions still fire with no connection.

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.Encodings.Web;
 using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
@@ -153,22 +154,45 @@ namespace UnityEngine
         }
     }
 
+    // As the engine's serializer does, a field of a class type (or a list or array of one) is
+    // skipped unless that class is marked [Serializable].
     public static class JsonUtility
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions
         {
             IncludeFields = true,
-            Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping
+            Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
+            TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { SerializedOnly } }
         };
+
+        static void SerializedOnly(JsonTypeInfo info)
+        {
+            foreach (JsonPropertyInfo property in info.Properties.ToList())
+            {
+                Type type = property.PropertyType.IsArray ? property.PropertyType.GetElementType()
+                    : property.PropertyType.IsGenericType ? property.PropertyType.GetGenericArguments()[0] : property.PropertyType;
+                if (type.IsClass && type != typeof(string) && !type.IsDefined(typeof(SerializableAttribute), false))
+                {
+                    info.Properties.Remove(property);
+                }
+            }
+        }
 
         public static string ToJson(object obj)
         {
             return JsonSerializer.Serialize(obj, obj.GetType(), options);
         }
 
-        public static T FromJson<T>(string json)
+        public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
-            return JsonSerializer.Deserialize<T>(json, options);
+            foreach (JsonProperty property in JsonDocument.Parse(json).RootElement.EnumerateObject())
+            {
+                FieldInfo field = objectToOverwrite.GetType().GetField(property.Name);
+                if (field != null)
+                {
+                    field.SetValue(objectToOverwrite, property.Value.Deserialize(field.FieldType, options));
+                }
+            }
         }
     }
 

@@ -119,6 +119,7 @@ public class GameTests : IDisposable
             new List<AssSaver.NewBoardWords> { new AssSaver.NewBoardWords { word = "سیب", tiles = new List<AssSaver.Tile>() } },
             new List<string> { "سیب" });
 
+        Assert.Same(assSaver, assSaver.FromJson("{}"));
         Assert.Throws<DirectoryNotFoundException>(() => assSaver.ToJsonByAssSaver(fixture));
 
         Directory.CreateDirectory("Assets/Resources/newlevels");
@@ -180,6 +181,7 @@ public class GameTests : IDisposable
         });
         Assert.Contains("KeyCode[]", printed);
 
+        Frame(owner, remote);
         Frame(owner, remote);
         Assert.Equal("a", remoteCounter.log);
 

@@ -71,7 +71,7 @@ public class Player{
 
 	public Hashtable ToHashtable() {
 
-		Hashtable h = new Hashtable
+		return new Hashtable
 		{
 			{ "name" 		, 		name },
 			{ "id" 			, 		id },
@@ -86,8 +86,6 @@ public class Player{
 			{ "team" 		, 		team },
 			{ "character" 	, 		character },
 		};
-
-		return h;
 	}
 
 	/// <summary>

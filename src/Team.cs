@@ -20,13 +20,12 @@ public class Team{
 	/// Player objects.
 	/// </summary>
 	public Hashtable ToHashtable() {
-		Hashtable h = new Hashtable
+		return new Hashtable
 		{
 			{ "name", name },
 			{ "players", players },
 			{ "score", score },
 		};
-		return h;
 	}
 
 	public static Team FromHashtable(Hashtable hash) {
